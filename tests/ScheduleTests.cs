@@ -94,7 +94,9 @@ namespace ReportServerInterop.Tests
 
             schedules.Sort();
 
-            Assert.Equal(new Object[] { morning, afternoon, late }, schedules.ToArray());
+            Assert.Same(morning, schedules[0]);
+            Assert.Same(afternoon, schedules[1]);
+            Assert.Same(late, schedules[2]);
         }
 
         [Fact]
