@@ -26,7 +26,8 @@ namespace ReportServerInterop.Tests
                 String xml = new HourlySchedule().ToXml();
 
                 String file = Assert.Single(Directory.GetFiles(directory, "*.xml"));
-                Assert.True(Guid.TryParse(Path.GetFileNameWithoutExtension(file), out Guid unused));
+                Guid name;
+                Assert.True(Guid.TryParse(Path.GetFileNameWithoutExtension(file), out name));
                 Assert.Equal(xml, File.ReadAllText(file));
             }
             finally
