@@ -113,8 +113,8 @@ namespace ReportServerInterop
             writer.WriteString(From);
             writer.WriteEndElement();
             writer.WriteStartElement("to");
-            // To and Cc go through Clean, which throws on null, so both must be set before
-            // writing. From, Subject and Body may be null and are then written as empty elements.
+            // To and Cc go through Clean, which turns null into an empty string. From, Subject and
+            // Body may be null and are then written as empty elements.
             writer.WriteString(Clean(To));
             writer.WriteEndElement();
             writer.WriteStartElement("cc");
@@ -135,7 +135,7 @@ namespace ReportServerInterop
         public static String Clean(String addressesStr)
         {
             StringBuilder sb = new StringBuilder();
-            String[] addresses = addressesStr.Split(EMAIL_TEXT_DELIMS);
+            String[] addresses = (addressesStr ?? String.Empty).Split(EMAIL_TEXT_DELIMS);
             int emailCount = 0;
             foreach(String email in addresses)
             {
@@ -144,7 +144,7 @@ namespace ReportServerInterop
                     continue;
                 }
                 // The separator goes before every address but the first, so there is never a
-                // leading or trailing ';'. Input with no addresses gives an empty string.
+                // leading or trailing ';'. Null or input with no addresses gives an empty string.
                 if (emailCount++ > 0) {
                     sb.Append(';');
                 }

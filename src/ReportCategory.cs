@@ -75,8 +75,12 @@ namespace ReportServerInterop
 		/// <returns>Report template found, else return null if no such template in this category</returns>
 		public ReportTemplate TemplateFor(String templateName)
 		{
-			// Throws NullReferenceException when no template has been added or set. Otherwise
-			// returns the first template whose Name matches exactly.
+			// Returns null when no template has been added or set. Otherwise returns the first
+			// template whose Name matches exactly.
+			if (templates == null)
+			{
+				return null;
+			}
 			foreach (ReportTemplate template in templates)
 			{
 				if (template.Name.Equals(templateName))

@@ -327,7 +327,7 @@ namespace ReportServerInterop
                 {
                     String time = startTime.InnerText;
                     String format = startTime.GetAttribute("format");
-                    if (format == null) 
+                    if (String.IsNullOrEmpty(format)) 
                     {
                         format = TIME_FORMAT_DEFAULT;
                     }
@@ -344,7 +344,7 @@ namespace ReportServerInterop
                 {
                     String time = endTime.InnerText;
                     String format = endTime.GetAttribute("format");
-                    if (format == null) 
+                    if (String.IsNullOrEmpty(format)) 
                     {
                         format = TIME_FORMAT_DEFAULT;
                     }
@@ -362,7 +362,7 @@ namespace ReportServerInterop
                 {
                     String date = startDate.InnerText;
                     String format = startDate.GetAttribute("format");
-                    if (format == null) 
+                    if (String.IsNullOrEmpty(format)) 
                     {
                         format = DATE_FORMAT_DEFAULT;
                     }
@@ -398,7 +398,7 @@ namespace ReportServerInterop
                         {
                             String date = endDate.InnerText;
                             String format = endDate.GetAttribute("format");
-                            if (format == null)
+                            if (String.IsNullOrEmpty(format))
                             {
                                 format = DATE_FORMAT_DEFAULT;
                             }

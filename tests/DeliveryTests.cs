@@ -39,6 +39,9 @@ namespace ReportServerInterop.Tests
 
             read.RemoveInstruction(readEmail);
             Assert.Same(readFtp, Assert.Single(read.Instructions));
+
+            email.Cc = null;
+            Assert.Equal("", Assert.IsType<EmailReportDelivery>(DeliveryInstruction.ParseFromXml(email.ToXml())).Cc);
         }
 
         [Fact]

@@ -56,6 +56,13 @@ namespace ReportServerInterop.Tests
             AssertTimes(yearly, 10, 20);
 
             Assert.Equal(ReportFrequencyEnum.Now, RoundTrip<NowSchedule>(new NowSchedule()).Frequency);
+
+            ReportSchedule noFormats = ReportSchedule.ParseFromXml("<schedule type=\"Once\"><timeInformation>"
+                + "<startTime>08:15</startTime><endTime>18:45</endTime></timeInformation><dateInformation>"
+                + "<startDate>1/3/2027</startDate><endDate>30/6/2027</endDate></dateInformation></schedule>");
+            AssertTimes(noFormats, 8, 18);
+            Assert.Equal(new DateTime(2027, 3, 1), noFormats.StartDate);
+            Assert.Equal(new DateTime(2027, 6, 30), noFormats.EndDate);
         }
 
         [Fact]

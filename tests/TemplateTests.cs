@@ -108,6 +108,7 @@ namespace ReportServerInterop.Tests
             ReportTemplate second = new ReportTemplate();
             second.Name = "Detail";
             ReportCategory category = new ReportCategory();
+            Assert.Null(category.TemplateFor("Totals"));
             category.AddTemplate(first);
             category.AddTemplate(second);
 
