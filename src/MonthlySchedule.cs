@@ -59,7 +59,7 @@ namespace ReportServerInterop
             writer.WriteEndElement();
         }
 
-        public static new ReportSchedule ParseFromXml(XmlDocument doc)
+        public static ReportSchedule ParseFromXml(XmlDocument doc)
         {
             MonthlySchedule schedule = new MonthlySchedule();
             ParseDateInformation(doc, schedule);

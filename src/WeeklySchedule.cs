@@ -33,9 +33,9 @@ namespace ReportServerInterop
         }
 
         /// <summary>
-        /// Hides the base parser. It reads date and time first, then the weekday flags.
+        /// Reads date and time first, then the weekday flags.
         /// </summary>
-        public static new ReportSchedule ParseFromXml(XmlDocument doc)
+        public static ReportSchedule ParseFromXml(XmlDocument doc)
         {
             WeeklySchedule schedule = new WeeklySchedule();
             ParseDateInformation(doc, schedule);

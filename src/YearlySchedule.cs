@@ -22,7 +22,7 @@ namespace ReportServerInterop
         /// <summary>
         /// Only date and time information is read back.
         /// </summary>
-        public static new ReportSchedule ParseFromXml(XmlDocument doc)
+        public static ReportSchedule ParseFromXml(XmlDocument doc)
         {
             YearlySchedule schedule = new YearlySchedule();
             ParseDateInformation(doc, schedule);
