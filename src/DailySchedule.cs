@@ -47,10 +47,10 @@ namespace ReportServerInterop
             XmlNodeList parameters = doc.DocumentElement.GetElementsByTagName("parameters");
             if (parameters != null) 
             {
-                XmlElement frequencyElements = parameters[0] as XmlElement;
-                if (frequencyElements != null) 
+                XmlElement parametersElement = parameters[0] as XmlElement;
+                if (parametersElement != null) 
                 {
-                    parameters = frequencyElements.GetElementsByTagName("dailyFrequency");
+                    parameters = parametersElement.GetElementsByTagName("dailyFrequency");
                     if (parameters != null)
                     {
                         XmlElement frequencyValue = parameters[0] as XmlElement;

@@ -24,7 +24,7 @@ namespace ReportServerInterop
     }
 
     /// <summary>
-    /// Schedule subclasses set this in their constructors: Weekly, Monthly or Yearly.
+    /// Schedule subclasses set this in their constructors; NowSchedule keeps the default, Now.
     /// </summary>
     public enum ReportFrequencyEnum
     {

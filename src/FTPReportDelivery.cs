@@ -93,8 +93,8 @@ namespace ReportServerInterop
             // Same layout as the email parser: the first parameters element is used, and all its
             // children must be elements. Unknown tags are ignored and values are trimmed.
             XmlNodeList instructionConfigParameters = doc.DocumentElement.GetElementsByTagName("parameters");
-            XmlElement emailConfigElement = instructionConfigParameters[0] as XmlElement;
-            instructionConfigParameters = emailConfigElement.ChildNodes;
+            XmlElement ftpConfigElement = instructionConfigParameters[0] as XmlElement;
+            instructionConfigParameters = ftpConfigElement.ChildNodes;
             foreach (XmlElement setting in instructionConfigParameters)
             {
                 String tagName = setting.Name;

@@ -136,13 +136,13 @@ namespace ReportServerInterop
         /// Take XML and parse the parameters, returning the values in a string
         /// we need to re-create the object for the first time
         /// </summary>
-        /// <param name="deliveryXml">XML from the XML session</param>
+        /// <param name="paramXml">XML from the XML session</param>
         /// <returns>ReportParam object created from this XML</returns>
-        public static ReportParam ParseFromXml(string deliveryXml)
+        public static ReportParam ParseFromXml(string paramXml)
         {
             // Expects a single param element as the document root, as written by ToXml(XmlWriter).
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(deliveryXml);
+            doc.LoadXml(paramXml);
             if (doc.DocumentElement == null)
             {
                 throw new InvalidOperationException("Delivery XML content empty");

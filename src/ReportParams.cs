@@ -42,12 +42,12 @@ namespace ReportServerInterop
         /// Take XML and parse the parameters, returning the values in a string
         /// we need to re-create the object for the first time
         /// </summary>
-        /// <param name="deliveryXml">XML from the XML session</param>
+        /// <param name="paramsXml">XML from the XML session</param>
         /// <returns>ReportParams object created from this XML</returns>
-        public static ReportParams ParseFromXml(String deliveryXml)
+        public static ReportParams ParseFromXml(String paramsXml)
         {
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(deliveryXml);
+            doc.LoadXml(paramsXml);
             if (doc.DocumentElement == null)
             {
                 throw new InvalidOperationException("Delivery XML content empty");
