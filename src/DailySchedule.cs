@@ -56,10 +56,8 @@ namespace ReportServerInterop
                         XmlElement frequencyValue = parameters[0] as XmlElement;
                         if (frequencyValue != null)
                         {
-                            String value = frequencyValue.InnerText;
-                            ReportDailyFrequencyEnum dailyFrequency 
-                                = (ReportDailyFrequencyEnum) Enum.Parse(typeof(ReportDailyFrequencyEnum), value);
-                            schedule.DailyFrequency = dailyFrequency;
+                            schedule.DailyFrequency
+                                = (ReportDailyFrequencyEnum) Enum.Parse(typeof(ReportDailyFrequencyEnum), frequencyValue.InnerText);
                         }
                     }
                 }

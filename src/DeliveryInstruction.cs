@@ -47,8 +47,7 @@ namespace ReportServerInterop
             XmlWriter writer = new XmlTextWriter(sw);
             ToXml(writer);
             writer.Close();
-            String xml = sw.ToString();
-            return xml;
+            return sw.ToString();
         }
         /// <summary>
         /// Write XML using the interface provided

@@ -92,8 +92,7 @@ namespace ReportServerInterop
                 {
                     // Reverses the join in ParametersToXml. An empty element yields one empty
                     // string, not an empty array.
-                    string[] days = child.InnerText.Split(',');
-                    schedule.DaysOfMonth = days;
+                    schedule.DaysOfMonth = child.InnerText.Split(',');
                 }
             }
         }

@@ -17,8 +17,7 @@ namespace ReportServerInterop
         /// </summary>
         public static ReportSchedule ParseFromXml(XmlDocument doc) 
         {
-            NowSchedule schedule = new NowSchedule();
-            return schedule;
+            return new NowSchedule();
         }
     }
 }

@@ -20,8 +20,7 @@ namespace ReportServerInterop
             XmlWriter writer = new XmlTextWriter(sw);
             ToXml(writer);
             writer.Close();
-            String xml = sw.ToString();
-            return xml;
+            return sw.ToString();
         }
         /// <summary>
         /// Generate XML that is the report parameter collection

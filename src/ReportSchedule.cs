@@ -299,8 +299,7 @@ namespace ReportServerInterop
         /// <returns></returns>
         public static String GetNameForFrequency(ReportFrequencyEnum frequency)
         {
-            String name = Enum.GetName(typeof(ReportFrequencyEnum), frequency);
-            return name;
+            return Enum.GetName(typeof(ReportFrequencyEnum), frequency);
         }
         /// <summary>
         /// Get the frequency for this name

@@ -106,8 +106,6 @@ namespace ReportServerInterop
             XmlDocument xmldoc = new XmlDocument();
             xmldoc.LoadXml(xml);
             ReportTemplate template = new ReportTemplate();
-            string category = xmldoc.DocumentElement.GetAttribute("category");
-            string name = xmldoc.DocumentElement.GetAttribute("name");
             string valStr = xmldoc.DocumentElement.GetAttribute("admin");
             // GetAttribute gives an empty string when the attribute is absent, and then Admin
             // stays false. Any text other than true/false makes Boolean.Parse throw.
@@ -115,10 +113,9 @@ namespace ReportServerInterop
             {
                 template.Admin = Boolean.Parse(valStr);
             }
-            string generator = xmldoc.DocumentElement.GetAttribute("generator");
-            template.Generator = generator;
-            template.Category = category;
-            template.Name = name;
+            template.Generator = xmldoc.DocumentElement.GetAttribute("generator");
+            template.Category = xmldoc.DocumentElement.GetAttribute("category");
+            template.Name = xmldoc.DocumentElement.GetAttribute("name");
 
             // The indexer finds only a direct child with this name and returns null when there is
             // none.
@@ -163,8 +160,7 @@ namespace ReportServerInterop
                 return null;
             }
             ReportTemplate template = new ReportTemplate();
-            string name = doc.DocumentElement.GetAttribute("name");
-            template.Name = name;
+            template.Name = doc.DocumentElement.GetAttribute("name");
 
             string valStr = doc.DocumentElement.GetAttribute("admin");
 
@@ -173,8 +169,7 @@ namespace ReportServerInterop
                 template.Admin = Boolean.Parse(valStr);
             }
 
-            string generator = doc.DocumentElement.GetAttribute("generator");
-            template.Generator = generator;
+            template.Generator = doc.DocumentElement.GetAttribute("generator");
             
 
            XmlNodeList  list = doc.DocumentElement.GetElementsByTagName("desc");
@@ -199,8 +194,7 @@ namespace ReportServerInterop
             {
                 return null;
             }
-            string filenameStr = reportelement.InnerText.Trim();
-            template.ReportFilename = filenameStr;
+            template.ReportFilename = reportelement.InnerText.Trim();
             
             return template;
         }

@@ -67,15 +67,13 @@ namespace ReportServerInterop
                 return;
             }
             XmlNodeList days = el.ChildNodes;
-            DayOfWeekEnum val;
             // Every child of dayOfWeek must be an element, because the foreach casts each node to
             // XmlElement.
             foreach (XmlElement day in days)
             {
                 // Element names must match a DayOfWeekEnum member exactly, or Enum.Parse throws.
                 // Each day is OR-ed into the flags the schedule already holds.
-                val = (DayOfWeekEnum) Enum.Parse(typeof(DayOfWeekEnum), day.Name);              
-                schedule.DaysSelected |= val;
+                schedule.DaysSelected |= (DayOfWeekEnum) Enum.Parse(typeof(DayOfWeekEnum), day.Name);
             }
         }
 
